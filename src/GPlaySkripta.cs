@@ -370,6 +370,7 @@ public class GPlaySkripta : MonoBehaviour
 
     private void ProcessCloudData(byte[] cloudData)
     {
+        PlayerPrefs.SetInt("BestScore", int.Parse(GetString(cloudData)));
     }
 
     public void LoadFromCloud()
@@ -456,7 +457,22 @@ public class GPlaySkripta : MonoBehaviour
 
     public void SavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game)
     {
-
+        if (status == SavedGameRequestStatus.Success)
+        {
+            if (mSaving)
+            {
+                string bestScore = PlayerPrefs.GetInt("BestScore", 0).ToString();
+                SavedGameMetadataUpdate update = new SavedGameMetadataUpdate.Builder().WithUpdatedDescription("BestScore " + bestScore).Build();
+                ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, update, GetBytes(bestScore), SavedGameWritten);
+            }
+            else
+            {
+                ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, SavedGameLoaded);
+            }
+        }
+        else {
+            Debug.LogWarning("Error opening game: " + status);
+        }
     }
 
 

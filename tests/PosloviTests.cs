@@ -192,6 +192,20 @@ public class PosloviTests
 	}
 
 	[Fact]
+	public void J15_CloudSaveWritesTheBestScoreAndLoadPutsItBack()
+	{
+		string d = Igra.Folder();
+		string o = Igra.Launch(d, "send GPlay _LoadFromCloud", "score 90", "send GPlay _SaveToCloud", "send GPlay ProveriSignIn",
+			"score 120", "send GPlay _LoadFromCloud", "send GPlay AutoSave");
+		Assert.Contains("Warning: Error selecting save game: UserClosedUI", o);
+		Assert.Matches("slot save-?[0-9]+ opened", o);
+		Assert.Contains("imasaveove : True", o);
+		Assert.Contains("Google Play Games: slot Autosave opened", o);
+		Assert.Equal(2, Count(o, "Game BestScore 90 written"));
+		Assert.Contains("BestScore\t90", Igra.Prefs(d));
+	}
+
+	[Fact]
 	public void J16_TitleIsPlacedForTheScreen()
 	{
 		string o = Igra.Launch(new[] { "-screen-width", "1200", "-screen-height", "1600" }, Igra.Folder(),
