@@ -52,7 +52,7 @@ public class GPlaySkripta : MonoBehaviour
         else if (gPlayInstance != this)
         { // U slucaju da vec postoji objekat o sa ovom skriptom
             Destroy(gameObject); //destorus taj novi objekat
-
+            return;
         }
         DontDestroyOnLoad(gameObject);
 
@@ -210,15 +210,19 @@ public class GPlaySkripta : MonoBehaviour
                     NijeLogovan();
                     StartCoroutine(ProveraLogovanjaKorutina());
                 }
+                izSettingsa = izMiniGames = false;
             });
         }
         else
         {
-            LogovanJe();
             Debug.Log("logovao se konacno");
             Logovan = true;
+            LogovanJe();
             PlayerPrefs.SetString("LogovanSaGoogle", "aaa");
             loguje_se = false;
+            izSettingsa = izMiniGames = false;
+            if (save == true)
+                _SaveToCloud();
         }
     }
 
