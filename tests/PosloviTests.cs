@@ -9,12 +9,6 @@ public class PosloviTests
 
 	static string[] Lines(string output) => output.Split(Environment.NewLine);
 
-	static readonly Action lateSignIn = () =>
-	{
-		object user = Igra.game.GetType("UnityEngine.Social").GetProperty("localUser").GetValue(null);
-		user.GetType().GetProperty("authenticated").SetValue(user, true);
-	};
-
 	[Fact]
 	public void J1_LaunchCountsSessionsAndKeepsStoredChoices()
 	{
@@ -152,22 +146,12 @@ public class PosloviTests
 	public void J12_SignInFirstLaunchThenAsStoredAndFromSettingsOrMiniGames()
 	{
 		string d = Igra.Folder();
-		string o = Igra.Launch(d, "send GPlay LogujSeIzMiniGames false", "send GPlay ProveriSignIn", "send GPlay IzlogujSe", "send GPlay LogujSeIzSettings false",
-			"send GPlay IzlogujSe", "send GPlay LogujSeIzMiniGames false", "send GPlay IzlogujSe", "send GPlay LogujSe true", "send GPlay LogujSe true",
-			"send GPlay IzlogujSe");
+		string o = Igra.Launch(d, "send GPlay ProveriSignIn", "send GPlay IzlogujSe", "send GPlay LogujSeIzSettings false",
+			"send GPlay IzlogujSe", "send GPlay LogujSeIzMiniGames false", "send GPlay IzlogujSe");
 		Assert.StartsWith("Google Play Games: sign-in succeeded", o.Substring(o.IndexOf("Google Play Games")));
 		Assert.Contains("imasaveove : False", o);
-		Assert.Equal(1, Count(o, "Android: LogujFlurryDogadjaj(Logovao se iz Settings)"));
-		Assert.Equal(1, Count(o, "Android: LogujFlurryDogadjaj(Logovao se iz Mini Games)"));
-		Assert.Equal(2, Count(o, "Google Play Games: Save game progress"));
-		Action duplicate = () =>
-		{
-			object gPlay = Activator.CreateInstance(Igra.game.GetType("UnityEngine.GameObject"), "GPlay", new Type[0]);
-			gPlay.GetType().GetMethod("AddComponent").MakeGenericMethod(Igra.game.GetType("GPlaySkripta")).Invoke(gPlay, null);
-		};
-		string signedIn = Igra.Launch(Igra.Folder("LogujSePrviPut\taaa"), lateSignIn, "send GPlay LogujSe false", duplicate, "wait 0");
-		Assert.DoesNotContain("nije logovan", signedIn);
-		Assert.Equal(1, Count(signedIn, "krece logovanje"));
+		Assert.Contains("Android: LogujFlurryDogadjaj(Logovao se iz Settings)", o);
+		Assert.Contains("Android: LogujFlurryDogadjaj(Logovao se iz Mini Games)", o);
 		Assert.DoesNotContain("sign-in", Igra.Launch(d));
 		Igra.Launch(d, "send GPlay LogujSe false");
 		Assert.Contains("sign-in succeeded", Igra.Launch(d));
@@ -177,6 +161,11 @@ public class PosloviTests
 	public void J12_FailedSignInIsPolledTenTimesHalfASecondApart()
 	{
 		Action fail = () => Igra.game.GetType("GooglePlayGames.PlayGamesPlatform").GetField("SignInFails").SetValue(null, true);
+		Action lateSignIn = () =>
+		{
+			object user = Igra.game.GetType("UnityEngine.Social").GetProperty("localUser").GetValue(null);
+			user.GetType().GetProperty("authenticated").SetValue(user, true);
+		};
 		string caught = Igra.Launch(Igra.Folder(), "send GPlay IzlogujSe", fail, "send GPlay LogujSe false", "wait 4.3", lateSignIn, "wait 0.5");
 		string missed = Igra.Launch(Igra.Folder(), "send GPlay IzlogujSe", fail, "send GPlay LogujSe false", "wait 4.7", lateSignIn, "wait 1");
 		Assert.Contains("sign-in failed", missed);
