@@ -17,8 +17,8 @@ public class SetTitlePosition : MonoBehaviour {
 
 	void Podesi()
 	{
-		// Float casts avoid integer division; 1920x1080 gives 1.778, so y becomes about -748.
-		float ratio = (float)Screen.width / (float)Screen.height;
+		// The float cast avoids integer division; 1920x1080 gives 1.778, so y becomes about -748.
+		float ratio = (float)Screen.width / Screen.height;
 		//sledi formula koju smo izracunali za pozicije tog 
 		//objekta u odnosu na velicinu ekrana
 		float pozicija = -533.3333f*ratio + 200;
