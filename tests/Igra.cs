@@ -48,7 +48,11 @@ static class Igra
 
 		public override string ReadLine()
 		{
-			while (lines.Count > 0 && lines.Peek() is Action action) ((Action)lines.Dequeue())();
+			while (lines.Count > 0 && lines.Peek() is Action action)
+			{
+				lines.Dequeue();
+				action();
+			}
 			return lines.Count > 0 ? (string)lines.Dequeue() : null;
 		}
 	}
