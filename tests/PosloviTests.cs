@@ -10,7 +10,7 @@ public class PosloviTests
 	static string[] Lines(string output) => output.Split(Environment.NewLine);
 
 	[Fact]
-	public void J1_LaunchCountsSessionsAndKeepsStoredChoices()
+	public void LaunchCountsSessionsAndKeepsStoredChoices()
 	{
 		string d = Igra.Folder();
 		Assert.Contains("Android: LogujFlurryDogadjaj(PokrenutaIgrica)", Igra.Launch(d));
@@ -27,7 +27,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J2_AndroidSetsLanguageAndStore()
+	public void AndroidSetsLanguageAndStore()
 	{
 		string d = Igra.Folder();
 		string o = Igra.Launch(d, "send Komunikacija SetStore Samsung", "send Komunikacija PodesiJezik Srpski", "look FirstScene");
@@ -38,7 +38,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J3_AdsReachAndroidAndAShownAdTakesTheBackKey()
+	public void AdsReachAndroidAndAShownAdTakesTheBackKey()
 	{
 		string o = Igra.Launch(Igra.Folder(), "send Komunikacija Reklame Interstitial", "send Komunikacija ReturnIsAdmobReady",
 			"send Komunikacija PodesiJezik Engleski", "show Settings", "show GameOver", "send Komunikacija ChartboostPrikazan x",
@@ -53,14 +53,14 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J4_ShareSendsTheScore()
+	public void ShareSendsTheScore()
 	{
 		string o = Igra.Launch(Igra.Folder(), "score 42", "show GameOver", "send Share OnClicked");
 		Assert.Contains("Android: CallShareGame(I scored 42 in Math Challenge. Can You Beat me? http://smarturl.it/mathchallenge)", o);
 	}
 
 	[Fact]
-	public void J5_LinksGoThroughAndroidWithTheLanguage()
+	public void LinksGoThroughAndroidWithTheLanguage()
 	{
 		string d = Igra.Folder();
 		string o = Igra.Launch(d, "send Komunikacija RazneFunkcije TurnOnBanner", "send Komunikacija RazneFunkcije Nepoznato",
@@ -75,7 +75,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J6_GoingToBackgroundSchedulesTheReminder()
+	public void GoingToBackgroundSchedulesTheReminder()
 	{
 		string o = Igra.Launch(Igra.Folder(), "pause", "resume", "send Komunikacija OtkaziNotifikacije");
 		Assert.Equal(1, Count(o, "Android: NotifikacijaStandardna(Time for your daily math workout!, 100, 86400)"));
@@ -83,7 +83,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J7_SoundToggleIsKeptAtTheNextLaunch()
+	public void SoundToggleIsKeptAtTheNextLaunch()
 	{
 		string d = Igra.Folder();
 		string o = Igra.Launch(d, "show Settings", "send SoundOn OnClicked", "look SoundOn", "look SoundOff");
@@ -99,7 +99,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J8_ReminderToggleIsKeptAtTheNextLaunch()
+	public void ReminderToggleIsKeptAtTheNextLaunch()
 	{
 		string d = Igra.Folder();
 		string o = Igra.Launch(d, "show Settings", "send NotifOn OnClicked", "look NotifOff", "pause");
@@ -113,7 +113,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J9_RateDialogOnceOnTheFourthLaunchAndBackKeyQuits()
+	public void RateDialogOnceOnTheFourthLaunchAndBackKeyQuits()
 	{
 		string d = Igra.Folder("Sesija\t3");
 		Assert.Contains("RateDialog: active", Igra.Launch(d, "send Komunikacija PodesiJezik Engleski", "look RateDialog"));
@@ -126,14 +126,14 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J10_CloseSettingsByClickOrBackKey()
+	public void CloseSettingsByClickOrBackKey()
 	{
 		string o = Igra.Launch(Igra.Folder(), "show Settings", "send CloseSettings OnClicked", "look Settings", "show Settings", "key Escape", "look Settings");
 		Assert.Equal(2, Count(o, "Settings: inactive"));
 	}
 
 	[Fact]
-	public void J11_CloseGameOverByClickOrBackKeyShowsTheFirstMenu()
+	public void CloseGameOverByClickOrBackKeyShowsTheFirstMenu()
 	{
 		string o = Igra.Launch(Igra.Folder(), "show GameOver", "send CloseGameOver OnClicked", "look GameOver", "look FirstScene",
 			"hide FirstScene", "show GameOver", "key Escape", "look GameOver", "look FirstScene");
@@ -143,7 +143,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J12_SignInFirstLaunchThenAsStoredAndFromSettingsOrMiniGames()
+	public void SignInFirstLaunchThenAsStoredAndFromSettingsOrMiniGames()
 	{
 		string d = Igra.Folder();
 		string o = Igra.Launch(d, "send GPlay ProveriSignIn", "send GPlay IzlogujSe", "send GPlay LogujSeIzSettings false",
@@ -158,7 +158,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J12_FailedSignInIsPolledTenTimesHalfASecondApart()
+	public void FailedSignInIsPolledTenTimesHalfASecondApart()
 	{
 		Action fail = () => Igra.game.GetType("GooglePlayGames.PlayGamesPlatform").GetField("SignInFails").SetValue(null, true);
 		Action lateSignIn = () =>
@@ -174,7 +174,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J13_LeaderboardShowsScoresAndSignsInFirstIfNeeded()
+	public void LeaderboardShowsScoresAndSignsInFirstIfNeeded()
 	{
 		string o = Igra.Launch(Igra.Folder(), "send GPlay PublishScore 0 120", "send Komunikacija PodesiJezik Engleski", "send Leaderboard OnClicked",
 			"score 300", "send GPlay IzlogujSe", "send GPlay PublishScore 0 50", "send Leaderboard OnClicked");
@@ -183,7 +183,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J14_AchievementsUnlockAndIncrementOnlyWhenSignedIn()
+	public void AchievementsUnlockAndIncrementOnlyWhenSignedIn()
 	{
 		string o = Igra.Launch(Igra.Folder(), "send GPlay OtkljucajAch 2", "send GPlay PodesiProgress 5 6", "send GPlay PodesiProgress 5 6",
 			"send GPlay PrikaziAchivmente", "send GPlay IzlogujSe", "send GPlay OtkljucajAch 0", "send GPlay PrikaziAchivmente");
@@ -192,7 +192,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J15_CloudSaveWritesTheBestScoreAndLoadPutsItBack()
+	public void CloudSaveWritesTheBestScoreAndLoadPutsItBack()
 	{
 		string d = Igra.Folder();
 		string o = Igra.Launch(d, "send GPlay _LoadFromCloud", "score 90", "send GPlay _SaveToCloud", "send GPlay ProveriSignIn",
@@ -206,7 +206,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J16_TitleIsPlacedForTheScreen()
+	public void TitleIsPlacedForTheScreen()
 	{
 		string o = Igra.Launch(new[] { "-screen-width", "1200", "-screen-height", "1600" }, Igra.Folder(),
 			"send Komunikacija PodesiJezik Engleski", "look Title", "wait 0.1", "look Title");
@@ -215,7 +215,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J17_ToastIsGoneAfterThreeSeconds()
+	public void ToastIsGoneAfterThreeSeconds()
 	{
 		string o = Igra.Launch(Igra.Folder(), "look Toast", "wait 3", "look Toast");
 		Assert.Contains("Toast: active", o);
@@ -223,7 +223,7 @@ public class PosloviTests
 	}
 
 	[Fact]
-	public void J18_SpinnerRotationResetsWhenShown()
+	public void SpinnerRotationResetsWhenShown()
 	{
 		string o = Igra.Launch(Igra.Folder(), "look Spinner", "show Spinner", "look Spinner");
 		Assert.Contains("Spinner: inactive, position (0.00, 0.00, 0.00), rotation (0.00, 0.00, 0.71, 0.71)", o);
